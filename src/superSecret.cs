@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class superSecret : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
